@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using WindowsInstaller;
+
+namespace GetInstallerInfo {
+    internal class Program {
+        private static void Main(string[] args) {
+            // Lists every .msi under the installer cache, including subfolders, before any package
+            // is opened.
+            var msiPaths = Directory.GetFiles("C:\\Windows\\Installer\\", "*.msi", SearchOption.AllDirectories);
+            foreach (var msiPath in msiPaths) {
+                Console.WriteLine("[+] " + msiPath);
+                GetProductInfo(msiPath);
+            }
+        }
+
+
+        private static void GetProductInfo(string path) {
+            var installerType = Type.GetTypeFromProgID("WindowsInstaller.Installer");
+            var installerObj = Activator.CreateInstance(installerType);
+            var installer = (Installer)installerObj;
+            // Mode 0 opens the package read-only, so the cached file is never changed.
+            var openMode = 0;
+            var db = installer.OpenDatabase(path, openMode);
+
+            // Returns one column per row: the Value of each Property entry.
+            var productNameView = db.OpenView("SELECT `Value` FROM `Property`");
+            productNameView.Execute();
+
+            var productNameRecord = productNameView.Fetch();
+            // Fetch returns null once the view has no more rows, which ends the loop.
+            while (productNameRecord != null) {
+                Console.WriteLine(" > " + productNameRecord[0] + "=" + productNameRecord[1] + "=" +
+                                  productNameRecord[2] + "=" + productNameRecord[3]);
+                productNameRecord = productNameView.Fetch();
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Text;
+using System.Net.NetworkInformation;
+namespace PingCS
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            if(args.Length == 0)
+            {
+                Console.WriteLine("Ping needs a host or IP Address");
+                return;
+            }
+            Ping myPing = new Ping();
+            PingOptions opp = new PingOptions();
+            // Setting DontFragment means a reply can come back as PacketTooBig instead of Success
+            // when the payload exceeds the path's MTU, and that status is printed as-is.
+            opp.DontFragment = true;
+            string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
+            byte[] b = Encoding.ASCII.GetBytes(data);
+            // The timeout is in milliseconds; slower hosts report TimedOut rather than alive.
+            int timeout = 120;
+            try
+            {
+                PingReply rep = myPing.Send(args[0], timeout, b, opp);
+                if (rep.Status == IPStatus.Success)
+                {
+                    Console.WriteLine("Host is alive: {0} - {1}", args[0], rep.Address.ToString());
+                }
+                else
+                {
+                    Console.WriteLine("{0} - {1}", args[0], rep.Status.ToString());
+                }
+            }
+            catch(PingException ex)
+            {
+                // Send throws PingException when the host name cannot be resolved, so any such
+                // exception is reported as an unknown host.
+                Console.WriteLine("{0} - No such host is known", args[0]);
+            }
+        }
+    }
+}
