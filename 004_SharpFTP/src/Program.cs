@@ -64,7 +64,7 @@ namespace SharpFTP
             reader.Close();
         }
 
-        public async void uploadFile(string path, string local)
+        public void uploadFile(string path, string local)
         {
             string format = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, path);
             this.request = (FtpWebRequest) WebRequest.Create(format);
@@ -76,13 +76,13 @@ namespace SharpFTP
             {
                 using (Stream requestStream = this.request.GetRequestStream())
                 {
-                    // All bytes must be written to the request stream before GetResponse, which
-                    // returns the server's final reply to the upload.
-                    await fileStream.CopyToAsync(requestStream);
-                    using (FtpWebResponse uploadResponse = (FtpWebResponse) this.request.GetResponse())
-                    {
-                        Console.WriteLine("File upload " + uploadResponse.StatusDescription);
-                    }
+                    fileStream.CopyTo(requestStream);
+                }
+                // GetResponse may be called only once the request stream is closed: the server
+                // sends its final reply to the upload after the data connection closes.
+                using (FtpWebResponse uploadResponse = (FtpWebResponse) this.request.GetResponse())
+                {
+                    Console.WriteLine("File upload " + uploadResponse.StatusDescription);
                 }
             }
         }
