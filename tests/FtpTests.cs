@@ -94,10 +94,12 @@ public class FtpTests : IClassFixture<FtpServer>
         Assert.Equal(bytes, File.ReadAllBytes(Path.Combine(ftp.Root, "up.bin")));
     }
 
-    [Fact]
-    public void NoActionTestsTheConnection()
+    [Theory]
+    [InlineData("[+] Test connection successful\n", "secret")]
+    [InlineData("[X] Connection unsuccessful, check the parameters provided.\n", "wrong")]
+    public void NoActionTestsTheConnection(string expected, string password)
     {
-        Assert.Equal("[+] Test connection successful\n", Run("/server:127.0.0.1", "/port:" + ftp.Port));
+        Assert.Equal(expected, Run("/server:127.0.0.1", "/port:" + ftp.Port, "/username:alice", "/password:" + password));
     }
 
     [Fact]

@@ -36,9 +36,9 @@ public class InstallerTests
 
         Assert.Contains("[+] C:\\Windows\\Installer\\/alpha.msi\n", output);
         Assert.Contains("[+] C:\\Windows\\Installer\\/sub/beta.msi\n", output);
-        foreach (var value in new[] { "Alpha Tool", "Alpha Makers", "Beta Tool", "Beta Makers" })
+        foreach (var property in new[] { "ProductName=Alpha Tool", "Manufacturer=Alpha Makers", "ProductName=Beta Tool", "Manufacturer=Beta Makers" })
         {
-            Assert.Contains(" > =" + value + "==\n", output);
+            Assert.Contains(" > " + property + "\n", output);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 namespace PingCS
 {
     class Program
@@ -35,9 +36,9 @@ namespace PingCS
             }
             catch(PingException ex)
             {
-                // Send throws PingException when the host name cannot be resolved, so any such
-                // exception is reported as an unknown host.
-                Console.WriteLine("{0} - No such host is known", args[0]);
+                // Send throws PingException with a HostNotFound SocketException inside when the host
+                // name cannot be resolved; any other cause is printed as it is.
+                Console.WriteLine("{0} - {1}", args[0], ex.InnerException is SocketException { SocketErrorCode: SocketError.HostNotFound } ? "No such host is known" : (ex.InnerException ?? ex).Message);
             }
         }
     }

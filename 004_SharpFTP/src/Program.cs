@@ -151,6 +151,11 @@ namespace SharpFTP
                     try
                     {
                         program.request = (FtpWebRequest) WebRequest.Create(string.Format("ftp://{0}:{1}", program.server, program.port));
+                        // Creating the request contacts no server: logging in and asking for the
+                        // working folder does, and a failure lands in the catch below.
+                        program.request.Method = "PWD";
+                        program.request.Credentials = new NetworkCredential(program.username, program.password);
+                        program.request.GetResponse().Close();
                         Console.WriteLine("[+] Test connection successful");
                     }
                     catch (Exception)

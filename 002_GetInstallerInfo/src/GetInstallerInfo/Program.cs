@@ -23,15 +23,14 @@ namespace GetInstallerInfo {
             var openMode = 0;
             var db = installer.OpenDatabase(path, openMode);
 
-            // Returns one column per row: the Value of each Property entry.
-            var productNameView = db.OpenView("SELECT `Value` FROM `Property`");
+            // Returns two columns per row, fields 1 and 2: the name and the Value of each Property entry.
+            var productNameView = db.OpenView("SELECT `Property`, `Value` FROM `Property`");
             productNameView.Execute();
 
             var productNameRecord = productNameView.Fetch();
             // Fetch returns null once the view has no more rows, which ends the loop.
             while (productNameRecord != null) {
-                Console.WriteLine(" > " + productNameRecord[0] + "=" + productNameRecord[1] + "=" +
-                                  productNameRecord[2] + "=" + productNameRecord[3]);
+                Console.WriteLine(" > " + productNameRecord[1] + "=" + productNameRecord[2]);
                 productNameRecord = productNameView.Fetch();
             }
         }
