@@ -34,12 +34,12 @@ namespace SharpFTP
             FieldInfo[] fields = typeof(Options).GetFields(BindingFlags.Static | BindingFlags.NonPublic);
             // Holds the option names already seen, so that giving the same option twice is
             // rejected rather than silently overwritten.
-            HashSet<string> list = new HashSet<string>();
-            for (int num = 0; num < args.Length; num++)
+            HashSet<string> seen = new HashSet<string>();
+            for (int argIndex = 0; argIndex < args.Length; argIndex++)
             {
                 // Splits only at the first colon, so a value may itself contain colons:
                 // "/local:C:\tmp\a.txt" gives "local" and "C:\tmp\a.txt".
-                string[] parts = args[num].Split(new char[] { ':' }, 2);
+                string[] parts = args[argIndex].Split(new char[] { ':' }, 2);
                 // Trims slashes from both ends and lower-cases the name, so "/Server" and "server"
                 // both match the Server field.
                 parts[0] = parts[0].Trim(new char[] { '/' }).ToLower();
@@ -51,7 +51,7 @@ namespace SharpFTP
                     {
                         continue;
                     }
-                    if (!list.Add(parts[0]))
+                    if (!seen.Add(parts[0]))
                     {
                         Console.WriteLine("[X] Redundancy found: the " + parts[0] + " parameter has already been specified.");
                         return false;

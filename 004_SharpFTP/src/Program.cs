@@ -48,9 +48,9 @@ namespace SharpFTP
         public void listFiles(string path)
         {
             Console.WriteLine(path);
-            string format = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, path);
-            Console.WriteLine(format);
-            this.request = (FtpWebRequest) WebRequest.Create(format);
+            string url = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, path);
+            Console.WriteLine(url);
+            this.request = (FtpWebRequest) WebRequest.Create(url);
             this.request.Method = "LIST";
             this.request.Credentials = new NetworkCredential(this.username, this.password);
             // The response is kept in the field rather than disposed here, so Main can close it
@@ -66,8 +66,8 @@ namespace SharpFTP
 
         public void uploadFile(string path, string local)
         {
-            string format = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, path);
-            this.request = (FtpWebRequest) WebRequest.Create(format);
+            string url = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, path);
+            this.request = (FtpWebRequest) WebRequest.Create(url);
             this.request.Method = "STOR";
             this.request.Credentials = new NetworkCredential(this.username, this.password);
             // The local file is opened before any request stream is requested, so a missing local
@@ -90,8 +90,8 @@ namespace SharpFTP
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void downloadFile(string remote, string local)
         {
-            string format = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, remote);
-            this.request = (FtpWebRequest) WebRequest.Create(format);
+            string url = string.Format("ftp://{0}:{1}/{2}", this.server, this.port, remote);
+            this.request = (FtpWebRequest) WebRequest.Create(url);
             this.request.Method = "RETR";
             this.request.Credentials = new NetworkCredential(this.username, this.password);
             // The RETR reply is kept in the field; Main closes it after the status line is
