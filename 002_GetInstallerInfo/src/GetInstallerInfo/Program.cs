@@ -17,21 +17,20 @@ namespace GetInstallerInfo {
 
         private static void GetProductInfo(string path) {
             var installerType = Type.GetTypeFromProgID("WindowsInstaller.Installer");
-            var installerObj = Activator.CreateInstance(installerType);
-            var installer = (Installer)installerObj;
+            var installer = (Installer)Activator.CreateInstance(installerType);
             // Mode 0 opens the package read-only, so the cached file is never changed.
             var openMode = 0;
             var db = installer.OpenDatabase(path, openMode);
 
             // Returns two columns per row, fields 1 and 2: the name and the Value of each Property entry.
-            var productNameView = db.OpenView("SELECT `Property`, `Value` FROM `Property`");
-            productNameView.Execute();
+            var propertyView = db.OpenView("SELECT `Property`, `Value` FROM `Property`");
+            propertyView.Execute();
 
-            var productNameRecord = productNameView.Fetch();
+            var propertyRecord = propertyView.Fetch();
             // Fetch returns null once the view has no more rows, which ends the loop.
-            while (productNameRecord != null) {
-                Console.WriteLine(" > " + productNameRecord[1] + "=" + productNameRecord[2]);
-                productNameRecord = productNameView.Fetch();
+            while (propertyRecord != null) {
+                Console.WriteLine(" > " + propertyRecord[1] + "=" + propertyRecord[2]);
+                propertyRecord = propertyView.Fetch();
             }
         }
     }
