@@ -14,24 +14,24 @@ namespace PingCS
                 return;
             }
             Ping myPing = new Ping();
-            PingOptions opp = new PingOptions();
+            PingOptions options = new PingOptions();
             // Setting DontFragment means a reply can come back as PacketTooBig instead of Success
             // when the payload exceeds the path's MTU, and that status is printed as-is.
-            opp.DontFragment = true;
+            options.DontFragment = true;
             string data = "aaaaaaaaaaaaaaaaaaaaaaaaaaaaaaaa";
-            byte[] b = Encoding.ASCII.GetBytes(data);
+            byte[] buffer = Encoding.ASCII.GetBytes(data);
             // The timeout is in milliseconds; slower hosts report TimedOut rather than alive.
             int timeout = 120;
             try
             {
-                PingReply rep = myPing.Send(args[0], timeout, b, opp);
-                if (rep.Status == IPStatus.Success)
+                PingReply reply = myPing.Send(args[0], timeout, buffer, options);
+                if (reply.Status == IPStatus.Success)
                 {
-                    Console.WriteLine("Host is alive: {0} - {1}", args[0], rep.Address.ToString());
+                    Console.WriteLine("Host is alive: {0} - {1}", args[0], reply.Address.ToString());
                 }
                 else
                 {
-                    Console.WriteLine("{0} - {1}", args[0], rep.Status.ToString());
+                    Console.WriteLine("{0} - {1}", args[0], reply.Status.ToString());
                 }
             }
             catch(PingException ex)
